@@ -21,8 +21,6 @@ internal sealed class FangedCritob : Critob
         SandboxPerformanceCost = new SandboxPerformanceCost(0.5f, 0.5f);
         // A kill score of 3 matches ExpeditionScore, so keep both in step when changing either.
         RegisterUnlock(KillScore.Configurable(3), SandboxUnlockID.Fanged);
-        // Hooks are installed as a side effect of constructing this critob.
-        FangedHooks.Apply();
     }
 
     public override int ExpeditionScore() => 3;

@@ -676,7 +676,7 @@ namespace fanged
                     curs.EmitDelegate((bool flag, YellowAI self) =>
                     {
                         var lizard = self.lizard;
-                        if (lizard == null || !lizard.IsGreat() || !lizard.IsnotGreat()) return flag; // Return the dumb bool if it's not a greatfanged one
+                        if (lizard == null || (!lizard.IsGreat() && !lizard.IsnotGreat())) return flag; // Return the dumb bool if it's neither a greatfanged nor a fanged one
                         if (lizard.inputWithDiagonals!.Value.thrw)
                         {
                             var pack = self.pack;
@@ -857,7 +857,7 @@ namespace fanged
                     x => x.MatchLdfld<CreatureTemplate>("type"),
                     x => x.MatchLdsfld<CreatureTemplate.Type>("YellowLizard"),
                     x => x.MatchCall(out _),
-                    x => x.MatchBrfalse(out label)))
+                    x => x.MatchBrfalse(out _)))
                 {
                     // The label is pointed at the instruction just after the matched brfalse,
                     // which is the first instruction of the yellow-lizard branch. The emitted
@@ -889,7 +889,7 @@ namespace fanged
                     x => x.MatchLdfld<CreatureTemplate>("type"),
                     x => x.MatchLdsfld<CreatureTemplate.Type>("YellowLizard"),
                     x => x.MatchCall(out _),
-                    x => x.MatchBrfalse(out label)))
+                    x => x.MatchBrfalse(out _)))
                 {
                     // Same retargeting as the first patch, here for the Greatfanged check. It
                     // lands on the first instruction after the yellow-lizard test.

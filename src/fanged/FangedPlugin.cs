@@ -72,5 +72,6 @@ public class FangedPlugin : BaseUnityPlugin
     public void OnDisable()
     {
         logger = null;
+        FangedHooks.Dispose();
     }
 }
