@@ -70,14 +70,9 @@ public static class Game
 /// <summary>A room of its own in a world of its own, on the enabled game.</summary>
 public sealed class Scene
 {
-    public readonly World World;
     public readonly Room Room = new(new AbstractRoom(0), 30, 6);
 
-    public Scene()
-    {
-        _ = Game.RainWorld;
-        World = new World(new RainWorldGame());
-    }
+    public readonly World World = new(new RainWorldGame());
 
     public AbstractCreature Add(CreatureTemplate.Type type, int x, bool realize = true)
     {
@@ -93,7 +88,12 @@ public sealed class Scene
     public int Count<T>() => Room.updateList.Count(o => o.GetType() == typeof(T));
 }
 
+/// <summary>The tests share one enabled game, started before the first of them.</summary>
 [CollectionDefinition(nameof(Game))]
-public class GameCollection
+public class GameCollection : ICollectionFixture<GameCollection.Started>
 {
+    public sealed class Started
+    {
+        public Started() => _ = Game.RainWorld;
+    }
 }
