@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using BepInEx;
+using Fisobs.Core;
+using Fisobs.Creatures;
 
 var folder = AppDomain.CurrentDomain.BaseDirectory;
 var pluginType = Assembly.LoadFrom(Path.Combine(folder, "fanged.dll")).GetTypes().Single(t => t.IsSubclassOf(typeof(BaseUnityPlugin)));
@@ -16,7 +18,7 @@ rainWorld.OnModsInit();
 StaticWorld.InitStaticWorld();
 
 var world = new World(new RainWorldGame());
-var abstractRoom = new AbstractRoom(0);
+var abstractRoom = new AbstractRoom();
 var room = new Room(abstractRoom, 16, 6);
 AbstractCreature Place(string worldFileName, int x)
 {
@@ -34,7 +36,12 @@ for (int tick = 0; tick < 30; tick++)
     room.Update();
 
 foreach (var lizard in fanged.Prepend(great))
-    Console.WriteLine($"{lizard.Template.name}: mass {lizard.TotalMass:0.0}, pack of {lizard.AI.yellowAI.pack.members.Count}, role {lizard.AI.yellowAI.pack.members.First(m => m.lizard == lizard.abstractCreature).role}");
+{
+    CritobRegistry.TryGet(lizard.Template.type, out var critob);
+    var pack = lizard.AI.yellowAI.pack;
+    Console.WriteLine($"{lizard.Template.name} [{critob.DevtoolsMapName(lizard.abstractCreature)}, icon {((SimpleIcon)critob.Icon).ElementName}, arena fallback {critob.ArenaFallback()}]: " +
+        $"mass {lizard.TotalMass:0.0}, {pack.members.First(m => m.lizard == lizard.abstractCreature).role} in a pack of {pack.members.Count}");
+}
 Console.WriteLine($"In the room: {string.Join(", ", room.updateList.Select(o => o.GetType().Name).Distinct())}");
 Console.WriteLine($"Sounds: {string.Join(", ", room.playedSounds.Distinct())}");
 Console.WriteLine($"Slugcat stunned for {slugcat.stun} more ticks");

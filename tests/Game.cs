@@ -70,7 +70,7 @@ public static class Game
 /// <summary>A room of its own in a world of its own, on the enabled game.</summary>
 public sealed class Scene
 {
-    public readonly Room Room = new(new AbstractRoom(0), 30, 6);
+    public readonly Room Room = new(new AbstractRoom(), 30, 6);
 
     public readonly World World = new(new RainWorldGame());
 

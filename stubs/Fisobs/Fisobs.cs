@@ -45,17 +45,15 @@ namespace Fisobs.Sandbox
         /// <summary>The kill score of each registered unlock.</summary>
         public static readonly Dictionary<MultiplayerUnlocks.SandboxUnlockID, KillScore> Registered = new();
 
-        private KillScore(int value, bool configurable)
+        private KillScore(int value)
         {
             Value = value;
-            IsConfigurable = configurable;
         }
 
         public int Value { get; }
 
-        public bool IsConfigurable { get; }
-
-        public static KillScore Configurable(int value) => new(value, true);
+        /// <summary>A default score that the player may change in the arena's settings.</summary>
+        public static KillScore Configurable(int value) => new(value);
     }
 
     public readonly struct SandboxPerformanceCost

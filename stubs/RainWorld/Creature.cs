@@ -29,15 +29,13 @@ public class PhysicalObject : UpdatableAndDeletable
 public class BodyChunk
 {
     public PhysicalObject owner;
-    public int index;
-    public Vector2 pos, lastPos, vel;
+    public Vector2 pos, vel;
     public float rad, mass;
 
-    public BodyChunk(PhysicalObject owner, int index, Vector2 pos, float rad, float mass)
+    public BodyChunk(PhysicalObject owner, Vector2 pos, float rad, float mass)
     {
         this.owner = owner;
-        this.index = index;
-        this.pos = lastPos = pos;
+        this.pos = pos;
         this.rad = rad;
         this.mass = mass;
     }
@@ -64,8 +62,7 @@ public class Creature : PhysicalObject
     public Creature(AbstractCreature abstractCreature, World world)
     {
         this.abstractCreature = abstractCreature;
-        abstractCreature.realizedCreature = this;
-        bodyChunks = new[] { new BodyChunk(this, 0, new Vector2(abstractCreature.pos.x * 20f + 10f, abstractCreature.pos.y * 20f + 10f), 8f, 0.5f) };
+        bodyChunks = new[] { new BodyChunk(this, new Vector2(abstractCreature.pos.x * 20f + 10f, abstractCreature.pos.y * 20f + 10f), 8f, 0.5f) };
     }
 
     public AbstractCreature abstractCreature { get; }

@@ -26,12 +26,6 @@ public struct RoomPalette
 
 public class GraphicsModule
 {
-    public PhysicalObject owner;
-
-    public GraphicsModule(PhysicalObject owner)
-    {
-        this.owner = owner;
-    }
 }
 
 public class GenericBodyPart
@@ -49,7 +43,7 @@ public class LizardGraphics : GraphicsModule, IDrawable
     public float headDepthRotation, lastHeadDepthRotation;
     public Color effectColor;
 
-    public LizardGraphics(PhysicalObject ow) : base(ow) => On.LizardGraphics.ctorHooks.Invoke(this, ow);
+    public LizardGraphics(PhysicalObject ow) => On.LizardGraphics.ctorHooks.Invoke(this, ow);
 
     /// <summary>Four limbs, two on the head's chunk and two on the tail's, and a set of gills after the head sprites.</summary>
     private void orig_ctor(PhysicalObject ow)

@@ -20,7 +20,7 @@ public class Lizard : Creature
         var head = mainBodyChunk.pos;
         bodyChunks = new BodyChunk[3];
         for (int i = 0; i < bodyChunks.Length; i++)
-            bodyChunks[i] = new BodyChunk(this, i, head - new Vector2(10f * i, 0f), 8f, lizardParams.bodyMass / 3f);
+            bodyChunks[i] = new BodyChunk(this, head - new Vector2(10f * i, 0f), 8f, lizardParams.bodyMass / 3f);
         bodyChunkConnections = new[] { new BodyChunkConnection(10f), new BodyChunkConnection(10f) };
         grasps = new Grasp[1];
         animation = Animation.Standard;

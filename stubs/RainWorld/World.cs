@@ -103,14 +103,8 @@ public record struct WorldCoordinate(int room, int x, int y, int abstractNode);
 
 public class AbstractRoom
 {
-    public int index;
     public List<AbstractCreature> creatures = new();
     public Room realizedRoom;
-
-    public AbstractRoom(int index)
-    {
-        this.index = index;
-    }
 
     public void AddEntity(AbstractCreature creature)
     {
@@ -223,14 +217,10 @@ public class AbstractCreature
 
 public class AbstractCreatureAI
 {
-    public World world;
-    public AbstractCreature parent;
     public ArtificialIntelligence RealAI;
 
     public AbstractCreatureAI(World world, AbstractCreature parent)
     {
-        this.world = world;
-        this.parent = parent;
     }
 }
 
@@ -252,11 +242,8 @@ public class OverseerAbstractAI : AbstractCreatureAI
 
 public class CreatureState
 {
-    public AbstractCreature creature;
-
     public CreatureState(AbstractCreature creature)
     {
-        this.creature = creature;
     }
 }
 
