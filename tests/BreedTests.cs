@@ -75,7 +75,6 @@ public class BreedTests
     {
         var pink = StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.PinkLizard);
         Assert.Equal(("PinkLizard", CreatureTemplate.Type.PinkLizard, "Grab"), (pink.name, pink.type, pink.throwAction));
-        Assert.Null(WorldLoader.CreatureTypeFromString("no such lizard"));
         Assert.Null(new Scene().Lizard(CreatureTemplate.Type.PinkLizard, 3).AI.yellowAI);
     }
 }

@@ -71,10 +71,11 @@ namespace MonoMod.Cil
                     case FieldReference field: il.Emit(op, Resolver.Field(field)); break;
                     case TypeReference type: il.Emit(op, Resolver.Type(type)); break;
                     case MethodReference callee:
-                        if (Resolver.Method(callee) is ConstructorInfo ctor)
+                        var resolved = Resolver.Method(callee);
+                        if (resolved is ConstructorInfo ctor)
                             il.Emit(op, ctor);
                         else
-                            il.Emit(op, (MethodInfo)Resolver.Method(callee));
+                            il.Emit(op, (MethodInfo)resolved);
                         break;
                     case Delegate callback: EmitInvoke(il, callback); break;
                 }
@@ -137,7 +138,7 @@ namespace MonoMod.Cil
             var instrs = Context.Instrs;
             for (int i = Index; i + predicates.Length <= instrs.Count; i++)
             {
-                if (predicates.Select((match, j) => (match, j)).All(p => p.match(instrs[i + p.j])))
+                if (Enumerable.Range(0, predicates.Length).All(j => predicates[j](instrs[i + j])))
                 {
                     Index = moveType == MoveType.After ? i + predicates.Length : i;
                     return true;
