@@ -29,10 +29,13 @@ public static class Game
         StaticWorld.InitStaticWorld();
     }
 
+    /// <summary>The hooks' table of flicker and leader state, by yellow AI.</summary>
+    public static readonly FieldInfo FlickerTable = typeof(FangedHooks).GetField("s_commFlicker", BindingFlags.NonPublic | BindingFlags.Static);
+
     /// <summary>The flicker and leader state that the hooks keep for a lizard's yellow AI.</summary>
     internal static FangedHooks.Backup Backup(Lizard lizard)
     {
-        var table = (ConditionalWeakTable<YellowAI, FangedHooks.Backup>)typeof(FangedHooks).GetField("s_commFlicker", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        var table = (ConditionalWeakTable<YellowAI, FangedHooks.Backup>)FlickerTable.GetValue(null);
         return table.TryGetValue(lizard.AI.yellowAI, out var backup) ? backup : null;
     }
 

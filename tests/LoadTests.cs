@@ -88,6 +88,6 @@ public class LoadTests
         Game.Plugin.OnDisable();
 
         Assert.Null(FangedPlugin.logger);
-        Assert.Null(typeof(FangedHooks).GetField("s_commFlicker", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
+        Assert.Null(Game.FlickerTable.GetValue(null));
     }
 }
