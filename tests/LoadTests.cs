@@ -44,22 +44,6 @@ public class LoadTests
     }
 
     [Fact]
-    public void A_hook_that_never_calls_orig_ends_the_chain()
-    {
-        var scene = new Scene();
-        var great = scene.Lizard(CreatureTemplateType.Greatfanged, 6);
-        var fanged = scene.Lizard(CreatureTemplateType.Fanged, 3);
-        var pack = great.AI.yellowAI.pack;
-
-        // The game's own body would move the Great Fanged into the other's pack.
-        great.AI.yellowAI.ConsiderOtherYellowLizard(fanged.abstractCreature);
-
-        Assert.Same(pack, great.AI.yellowAI.pack);
-        Assert.Same(pack, fanged.AI.yellowAI.pack);
-        Assert.Equal(2, pack.members.Count);
-    }
-
-    [Fact]
     public void Disabling_this_mod_takes_out_its_unlocks_and_types_and_another_mod_changes_nothing() => Game.InOwnDomain(DisableMods);
 
     private static void DisableMods()

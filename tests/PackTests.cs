@@ -50,10 +50,10 @@ public class PackTests
         Assert.True(Game.Backup(fanged).packLeader);
         Assert.Null(Game.Backup(yellow));
 
-        pack.RemoveLizard(great.abstractCreature);
-        Assert.False(Game.Backup(great).packLeader);
         pack.RemoveLizard(pack.members.FindIndex(m => m.lizard == fanged.abstractCreature));
         Assert.False(Game.Backup(fanged).packLeader);
+        pack.RemoveLizard(great.abstractCreature);
+        Assert.False(Game.Backup(great).packLeader);
         Assert.Single(pack.members);
     }
 

@@ -126,7 +126,7 @@ public class StanceTests
     }
 
     [Fact]
-    public void EnterAnimation_takes_the_yellow_branch_for_yellow_and_fanged_lizards_only()
+    public void EnterAnimation_takes_the_yellow_branch_for_yellow_fanged_and_great_fanged_lizards_only()
     {
         var scene = new Scene();
         var lizards = new[] { CreatureTemplate.Type.YellowLizard, CreatureTemplateType.Fanged, CreatureTemplate.Type.PinkLizard, CreatureTemplateType.Greatfanged };
@@ -139,6 +139,7 @@ public class StanceTests
             bubbles[i] = lizard.bubble;
         }
 
-        Assert.Equal(new[] { 5, 5, 0, 0 }, bubbles);
+        Assert.Equal(new[] { 5, 5, 0, 5 }, bubbles);
+        Assert.DoesNotContain("Couldn't ILHook Lizard.EnterAnimation", Game.Errors.ToString());
     }
 }

@@ -873,9 +873,6 @@ namespace fanged
                         return self.IsnotGreat();
                     });
                     curs.Emit(OpCodes.Brtrue, label);
-                    // Returning here means the second patch below only runs when the first match
-                    // fails.
-                    return;
                 }
                 else
                 {
