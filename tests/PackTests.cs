@@ -27,11 +27,13 @@ public class PackTests
         var leader = other.Lizard(CreatureTemplateType.Fanged, 4);
         leader.lizardParams = new LizardBreedParams(CreatureTemplateType.Fanged) { biteDominance = 2f };
         var leadersPack = leader.AI.yellowAI.pack;
+        var followersPack = follower.AI.yellowAI.pack;
 
         follower.AI.yellowAI.Update();
 
         Assert.Same(leadersPack, follower.AI.yellowAI.pack);
         Assert.Same(leadersPack, leader.AI.yellowAI.pack);
+        Assert.DoesNotContain(followersPack.members, m => m.lizard == follower.abstractCreature);
     }
 
     [Fact]

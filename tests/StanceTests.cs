@@ -75,6 +75,11 @@ public class StanceTests
         Assert.Equal(UnityEngine.Mathf.Pow(1f / 3f, 0.3f), plain.intensity, 5);
         Assert.Equal((Rel.Eats, 0.4f), Stance(Fanged(), Slugcat(8, new Spear())));
         Assert.Equal((Rel.StayOutOfWay, 0.6f), Stance(Fanged(), Slugcat(25, new Spear())));
+        var tracking = Fanged();
+        tracking.AI.tracker.SeeCreature(scene.Add(CreatureTemplate.Type.Fly, 40, realize: false));
+        var near = Slugcat(8, new Spear());
+        for (int tick = 0; tick < 20; tick++)
+            Assert.Equal((Rel.Eats, 0.4f), Stance(tracking, near));
         Assert.Equal((Rel.Afraid, 0.6f), Stance(Fanged(), Slugcat(8, new VultureMask())));
         Assert.Equal((Rel.Afraid, 0.9f), Stance(Fanged(), Slugcat(8, new VultureMask { King = true })));
         Assert.Equal((Rel.Attacks, 0.8f), Stance(Fanged(), Slugcat(8, new VultureMask()), communicating: 11));

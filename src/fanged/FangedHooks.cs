@@ -745,7 +745,7 @@ namespace fanged
                                 var pack = self.pack;
                                 if (pack != null && pack.members.Count > 1)
                                 {
-                                    backupp.increase = false;
+                                    backupp.increase = true;
                                 }
                             }
                         }
@@ -975,6 +975,7 @@ namespace fanged
             {
                 if (self.Pack(otherLiz.realizedCreature).LeaderDominance > self.pack.LeaderDominance)
                 {
+                    self.pack.RemoveLizard(self.lizard.abstractCreature);
                     self.Pack(otherLiz.realizedCreature).AddLizard(self.lizard.abstractCreature);
                     self.pack = self.Pack(otherLiz.realizedCreature);
                     return;
@@ -1074,11 +1075,9 @@ namespace fanged
                         }
                         if (trackState.spear && yAI.communicating <= 0)
                         {
-                            // Picks one tracked creature at random each update. The lizard only
-                            // avoids the spear-holder when that creature is at least 280 units
-                            // away; otherwise it hunts.
-                            Tracker.CreatureRepresentation randomRep = lizAI.tracker.GetRep(UnityEngine.Random.Range(0, lizAI.tracker.CreaturesCount));
-                            if (Vector2.Distance(yAI.lizard.mainBodyChunk.pos, randomRep.representedCreature.realizedCreature.mainBodyChunk.pos) >= 280f)
+                            // The lizard only avoids the spear-holder when the player is at least
+                            // 280 units away; otherwise it hunts.
+                            if (Vector2.Distance(yAI.lizard.mainBodyChunk.pos, other.mainBodyChunk.pos) >= 280f)
                                 return new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.StayOutOfWay, 0.6f);
                             return new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Eats, 0.4f);
                         }
