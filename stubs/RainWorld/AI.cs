@@ -45,15 +45,11 @@ public abstract class AIModule
 
 public class Tracker : AIModule
 {
-    private readonly List<CreatureRepresentation> creatures = new();
+    internal readonly List<CreatureRepresentation> creatures = new();
 
     public Tracker(ArtificialIntelligence AI) : base(AI)
     {
     }
-
-    public int CreaturesCount => creatures.Count;
-
-    public CreatureRepresentation GetRep(int index) => creatures[index];
 
     public CreatureRepresentation RepresentationForCreature(AbstractCreature crit, bool addIfMissing)
     {
@@ -220,7 +216,7 @@ public class LizardAI : ArtificialIntelligence, IUseARelationshipTracker
             if (delay > 0)
                 delay--;
             var ai = (LizardAI)AI;
-            target = Enumerable.Range(0, ai.tracker.CreaturesCount).Select(ai.tracker.GetRep).FirstOrDefault(rep => rep.VisualContact
+            target = ai.tracker.creatures.FirstOrDefault(rep => rep.VisualContact
                 && ai.relationshipTracker.RelationshipOf(rep).type is var stance
                 && (stance == CreatureTemplate.Relationship.Type.Eats || stance == CreatureTemplate.Relationship.Type.Attacks));
             if (target != null && !spitting)
