@@ -503,7 +503,7 @@ namespace fanged
                 {
                     if (liz.IsGreat() && liz.AI?.yellowAI is YellowAI yAI && s_commFlicker.TryGetValue(yAI, out var backup) && backup.packLeader)
                         backup.packLeader = false; // Passes the leadership to the next liz, even if we remove this design
-                    if (liz.IsnotGreat() && liz.AI?.yellowAI is YellowAI yAAII && s_commFlicker.TryGetValue(yAAII, out var backu) && backu.packLeader)
+                    if (liz.IsFanged() && liz.AI?.yellowAI is YellowAI yAAII && s_commFlicker.TryGetValue(yAAII, out var backu) && backu.packLeader)
                         backu.packLeader = false; // Passes the leadership to the next liz, even if we remove this design
                 }
                 orig(self, index);
@@ -520,7 +520,7 @@ namespace fanged
                         {
                             if (liz.IsGreat() && liz.AI?.yellowAI is YellowAI yAI && s_commFlicker.TryGetValue(yAI, out var backup) && backup.packLeader)
                                 backup.packLeader = false; // Passes the leadership to the next liz, even if we remove this design
-                            if (liz.IsnotGreat() && liz.AI?.yellowAI is YellowAI yAAII && s_commFlicker.TryGetValue(yAAII, out var backu) && backu.packLeader)
+                            if (liz.IsFanged() && liz.AI?.yellowAI is YellowAI yAAII && s_commFlicker.TryGetValue(yAAII, out var backu) && backu.packLeader)
                                 backu.packLeader = false; // Passes the leadership to the next liz, even if we remove this design
                         }
                     }
@@ -627,7 +627,7 @@ namespace fanged
                     {
                         // A Fanged is marked as leader when it holds the Support role. A
                         // Greatfanged is marked when it holds the Leader role.
-                        if (lizard.IsnotGreat() && lizard.AI?.yellowAI is YellowAI yAI && s_commFlicker.TryGetValue(yAI, out var backup))
+                        if (lizard.IsFanged() && lizard.AI?.yellowAI is YellowAI yAI && s_commFlicker.TryGetValue(yAI, out var backup))
                             backup.packLeader = self.members[i].role == YellowAI.YellowPack.Role.Support;
 
                         if (lizard.IsGreat() && lizard.AI?.yellowAI is YellowAI yAI2 && s_commFlicker.TryGetValue(yAI2, out var backup2))
@@ -654,7 +654,7 @@ namespace fanged
                     // Communication is cleared before vanilla handles the room change, so a pack
                     // signal does not carry into the new room.
                     if (liz.IsGreat()) yAI.communicating = 0;
-                    if (liz.IsnotGreat()) yAI.communicating = 0;
+                    if (liz.IsFanged()) yAI.communicating = 0;
                 }
                 orig(self, room);
             };
@@ -676,7 +676,7 @@ namespace fanged
                     curs.EmitDelegate((bool flag, YellowAI self) =>
                     {
                         var lizard = self.lizard;
-                        if (lizard == null || (!lizard.IsGreat() && !lizard.IsnotGreat())) return flag; // Return the dumb bool if it's neither a greatfanged nor a fanged one
+                        if (lizard == null || (!lizard.IsGreat() && !lizard.IsFanged())) return flag; // Return the dumb bool if it's neither a greatfanged nor a fanged one
                         if (lizard.inputWithDiagonals!.Value.thrw)
                         {
                             var pack = self.pack;
@@ -731,7 +731,7 @@ namespace fanged
                             }
                         }
 
-                        if (lizard != null && lizard.IsnotGreat() && s_commFlicker.TryGetValue(self, out var backupp))
+                        if (lizard != null && lizard.IsFanged() && s_commFlicker.TryGetValue(self, out var backupp))
                         {
                             backupp.lastFlicker = backupp.currentFlicker;
                             backupp.currentFlicker = Mathf.Clamp(backupp.increase ? backupp.currentFlicker + 0.25f : backupp.currentFlicker - 0.2f, -0.5f, 1f);
@@ -800,7 +800,7 @@ namespace fanged
             {
                 // Resistance is only added on top of vanilla's cost, never lowered.
                 PathCost result = orig(self, connection, cost);
-                if (self.lizard is Lizard liz && liz.IsnotGreat())
+                if (self.lizard is Lizard liz && liz.IsFanged())
                 {
                     var yAI = self.yellowAI;
                     if (yAI != null)
@@ -870,7 +870,7 @@ namespace fanged
                     curs.Emit(OpCodes.Ldarg_0);
                     curs.EmitDelegate((Lizard self) =>
                     {
-                        return self.IsnotGreat();
+                        return self.IsFanged();
                     });
                     curs.Emit(OpCodes.Brtrue, label);
                 }
@@ -1449,9 +1449,9 @@ namespace fanged
         public static bool IsGreat(this Lizard self) { return self.Template.type == CreatureTemplateType.Greatfanged; }
 
         /// <summary>
-        /// True only for the Fanged type, not for every lizard that is not a Greatfanged.
+        /// True only for the Fanged type.
         /// </summary>
-        public static bool IsnotGreat(this Lizard self) { return self.Template.type == CreatureTemplateType.Fanged; }
+        public static bool IsFanged(this Lizard self) { return self.Template.type == CreatureTemplateType.Fanged; }
 
 
         /// <summary>
