@@ -290,14 +290,14 @@ namespace fanged
                 if (type == CreatureTemplateType.Fanged)
                 {
                     // Same construction as the Greatfanged: pink base, then overrides.
-                    CreatureTemplate Greatfanged = orig(CreatureTemplate.Type.PinkLizard, lizardAncestor, pinkTemplate, blueTemplate, greenTemplate);
+                    CreatureTemplate Fanged = orig(CreatureTemplate.Type.PinkLizard, lizardAncestor, pinkTemplate, blueTemplate, greenTemplate);
                     // interesting fact: orig(CreatureTemplate.Type.PinkLizard) sets the red lizard's creature template type to... red lizard? Isn't pink?
 
-                    LizardBreedParams breedparams = (LizardBreedParams)Greatfanged.breedParameters;
+                    LizardBreedParams breedparams = (LizardBreedParams)Fanged.breedParameters;
 
-                    Greatfanged.type = type;
+                    Fanged.type = type;
                     breedparams.template = type;
-                    Greatfanged.name = "Fanged Lizard"; //name of the leader for overseer descriptions (doesn't affect the leader name when you fight them)
+                    Fanged.name = "Fanged Lizard"; //name of the leader for overseer descriptions (doesn't affect the leader name when you fight them)
 
                     breedparams.baseSpeed = 4f; //slowest of the lizards. 3.0f is the speed of the yellow lizard
 
@@ -311,7 +311,7 @@ namespace fanged
                     breedparams.terrainSpeeds[5] = new LizardBreedParams.SpeedMultiplier(0.1f, 1f, 1f, 1f);
 
                     breedparams.standardColor = new UnityEngine.Color(0f, 0.7f, 0.4f); // RGB color for the skin? Might have to edit the sprites
-                    Greatfanged.meatPoints = 2; //Killing body, does not affect tongue
+                    Fanged.meatPoints = 2; //Killing body, does not affect tongue
 
                     breedparams.biteDelay = 20; //pink lizard biteDelay is 12; It's the "wind-up" frames
                     breedparams.biteInFront = 20f; //yellow lizard biteInFront is 30f. I prefer to use defaults.
@@ -324,8 +324,8 @@ namespace fanged
                     breedparams.biteDamageChance = .20f; //pink is 0.33
 
                     breedparams.toughness = 0.7f;// Probably lowered this by a bit. How much damage they take.
-                    Greatfanged.baseDamageResistance = 1.4f; //pink is 2.6
-                    Greatfanged.baseStunResistance = 1f; //pink is 1.0
+                    Fanged.baseDamageResistance = 1.4f; //pink is 2.6
+                    Fanged.baseStunResistance = 1f; //pink is 1.0
                     breedparams.stunToughness = 1f; //pink is 1 //the stronger it is, the more the lizard can withstand a stun, which goes down more slowly
                     breedparams.regainFootingCounter = 1; //pink is 5. This is the number of frames that a lizard can't move until he stands up
 
@@ -359,13 +359,13 @@ namespace fanged
                     breedparams.postLoungeStun = 20;
                     breedparams.loungeTendensy = 0.1f;
 
-                    Greatfanged.visualRadius = 1500f; //Draw distance of all creatures. Set relative to region's base - Miros is 780.
-                    Greatfanged.waterVision = 0.1f; //pink is 0.5
-                    Greatfanged.throughSurfaceVision = 0.5f; //pink is 0.9
+                    Fanged.visualRadius = 1500f; //Draw distance of all creatures. Set relative to region's base - Miros is 780.
+                    Fanged.waterVision = 0.1f; //pink is 0.5
+                    Fanged.throughSurfaceVision = 0.5f; //pink is 0.9
 
-                    Greatfanged.damageRestistances[Creature.DamageType.Bite.Index, 0] = 2.5f;       //Attack damage taken 
-                    Greatfanged.damageRestistances[Creature.DamageType.Electric.Index, 0] = -3f;    //pink is 2f
-                    Greatfanged.damageRestistances[Creature.DamageType.Water.Index, 0] = 10f;     //pink is 10, it deals damage to pinkys
+                    Fanged.damageRestistances[Creature.DamageType.Bite.Index, 0] = 2.5f;       //Attack damage taken 
+                    Fanged.damageRestistances[Creature.DamageType.Electric.Index, 0] = -3f;    //pink is 2f
+                    Fanged.damageRestistances[Creature.DamageType.Water.Index, 0] = 10f;     //pink is 10, it deals damage to pinkys
 
                     breedparams.perfectVisionAngle = 0.9f; //yellow is 1.0 //pink is 0.9
                     breedparams.periferalVisionAngle = 0.24f; //yellow is 0.2857143 //pink is 0.24
@@ -400,22 +400,22 @@ namespace fanged
 
                     breedparams.tamingDifficulty = 1f; //pink is 4?
 
-                    Greatfanged.movementBasedVision = 0.2f; //was 0.2f //this is the only line of code which isn't already in the CTR (it is in the 681898458 mod)
-                    Greatfanged.waterPathingResistance = 3f; //default for PinkLizard, YellowLizard, and Salamander; not specified for Blue. //pink is 3
+                    Fanged.movementBasedVision = 0.2f; //was 0.2f //this is the only line of code which isn't already in the CTR (it is in the 681898458 mod)
+                    Fanged.waterPathingResistance = 3f; //default for PinkLizard, YellowLizard, and Salamander; not specified for Blue. //pink is 3
                     // Copies danger, so it must follow the danger line above.
-                    Greatfanged.dangerousToPlayer = breedparams.danger;
+                    Fanged.dangerousToPlayer = breedparams.danger;
 
-                    Greatfanged.usesCreatureHoles = true; //pink is true //Vanilla, not compat'd currently
-                    Greatfanged.usesNPCTransportation = true;
-                    Greatfanged.usesRegionTransportation = true; //pink is true
-                    Greatfanged.doPreBakedPathing = false; //pink is false
-                    Greatfanged.requireAImap = true;
-                    Greatfanged.interestInOtherAncestorsCatches = 1.4f;
-                    Greatfanged.interestInOtherCreaturesCatches = 0f;
-                    Greatfanged.throwAction = "Call"; // Used for Fanged
-                    Greatfanged.preBakedPathingAncestor = StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.YellowLizard);
+                    Fanged.usesCreatureHoles = true; //pink is true //Vanilla, not compat'd currently
+                    Fanged.usesNPCTransportation = true;
+                    Fanged.usesRegionTransportation = true; //pink is true
+                    Fanged.doPreBakedPathing = false; //pink is false
+                    Fanged.requireAImap = true;
+                    Fanged.interestInOtherAncestorsCatches = 1.4f;
+                    Fanged.interestInOtherCreaturesCatches = 0f;
+                    Fanged.throwAction = "Call"; // Used for Fanged
+                    Fanged.preBakedPathingAncestor = StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.YellowLizard);
 
-                    return Greatfanged;
+                    return Fanged;
                 }
                 // All other breeds are built unchanged.
                 return orig(type, lizardAncestor, pinkTemplate, blueTemplate, greenTemplate);
