@@ -103,7 +103,7 @@ namespace fanged
                 // Vanilla chooses first; the two branches replace its choice only for these
                 // breeds.
                 SoundID voice = orig(self);
-                if (self.lizard is Lizard spearbeak && spearbeak.Template.type == CreatureTemplateType.Greatfanged)
+                if (self.lizard is Lizard greatFanged && greatFanged.Template.type == CreatureTemplateType.Greatfanged)
                 {
                     string[] letters = { "A", "B", "C", "D", "E" };
                     List<SoundID> validVoices = new();
@@ -116,7 +116,7 @@ namespace fanged
                         if (ExtEnum<SoundID>.values.entries.Contains(soundname)) possible = new(soundname, false);
                         // Skips names with no index or whose trigger is not loaded, since
                         // workingTriggers is indexed by SoundID.Index.
-                        if (possible != SoundID.None && possible.Index != -1 && spearbeak.abstractCreature.world.game.soundLoader.workingTriggers[possible.Index])
+                        if (possible != SoundID.None && possible.Index != -1 && greatFanged.abstractCreature.world.game.soundLoader.workingTriggers[possible.Index])
                         {
                             validVoices.Add(possible);
                         }
@@ -126,7 +126,7 @@ namespace fanged
                     if (validVoices.Count == 0) voice = SoundID.None;
                     else voice = validVoices[UnityEngine.Random.Range(0, validVoices.Count)];
                 }
-                if (self.lizard is Lizard tuskedLizard && tuskedLizard.Template.type == CreatureTemplateType.Fanged)
+                if (self.lizard is Lizard fanged && fanged.Template.type == CreatureTemplateType.Fanged)
                 {
                     string[] letters = { "A", "B", "C", "D", "E" };
                     List<SoundID> validVoices = new();
@@ -135,7 +135,7 @@ namespace fanged
                         SoundID possible = SoundID.None;
                         string soundname = "Lizard_Voice_White_" + letters[i];
                         if (ExtEnum<SoundID>.values.entries.Contains(soundname)) possible = new(soundname, false);
-                        if (possible != SoundID.None && possible.Index != -1 && tuskedLizard.abstractCreature.world.game.soundLoader.workingTriggers[possible.Index])
+                        if (possible != SoundID.None && possible.Index != -1 && fanged.abstractCreature.world.game.soundLoader.workingTriggers[possible.Index])
                         {
                             validVoices.Add(possible);
                         }
@@ -503,8 +503,8 @@ namespace fanged
                 {
                     if (liz.IsGreat() && liz.AI?.yellowAI is YellowAI yAI && s_commFlicker.TryGetValue(yAI, out var backup) && backup.packLeader)
                         backup.packLeader = false; // Passes the leadership to the next liz, even if we remove this design
-                    if (liz.IsFanged() && liz.AI?.yellowAI is YellowAI yAAII && s_commFlicker.TryGetValue(yAAII, out var backu) && backu.packLeader)
-                        backu.packLeader = false; // Passes the leadership to the next liz, even if we remove this design
+                    if (liz.IsFanged() && liz.AI?.yellowAI is YellowAI yAI2 && s_commFlicker.TryGetValue(yAI2, out var backup2) && backup2.packLeader)
+                        backup2.packLeader = false; // Passes the leadership to the next liz, even if we remove this design
                 }
                 orig(self, index);
             };
@@ -520,8 +520,8 @@ namespace fanged
                         {
                             if (liz.IsGreat() && liz.AI?.yellowAI is YellowAI yAI && s_commFlicker.TryGetValue(yAI, out var backup) && backup.packLeader)
                                 backup.packLeader = false; // Passes the leadership to the next liz, even if we remove this design
-                            if (liz.IsFanged() && liz.AI?.yellowAI is YellowAI yAAII && s_commFlicker.TryGetValue(yAAII, out var backu) && backu.packLeader)
-                                backu.packLeader = false; // Passes the leadership to the next liz, even if we remove this design
+                            if (liz.IsFanged() && liz.AI?.yellowAI is YellowAI yAI2 && s_commFlicker.TryGetValue(yAI2, out var backup2) && backup2.packLeader)
+                                backup2.packLeader = false; // Passes the leadership to the next liz, even if we remove this design
                         }
                     }
                 }
@@ -731,21 +731,21 @@ namespace fanged
                             }
                         }
 
-                        if (lizard != null && lizard.IsFanged() && s_commFlicker.TryGetValue(self, out var backupp))
+                        if (lizard != null && lizard.IsFanged() && s_commFlicker.TryGetValue(self, out var backup2))
                         {
-                            backupp.lastFlicker = backupp.currentFlicker;
-                            backupp.currentFlicker = Mathf.Clamp(backupp.increase ? backupp.currentFlicker + 0.25f : backupp.currentFlicker - 0.2f, -0.5f, 1f);
-                            if (backupp.currentFlicker >= 1f || !lizard.Consious || self.communicating <= 0)
+                            backup2.lastFlicker = backup2.currentFlicker;
+                            backup2.currentFlicker = Mathf.Clamp(backup2.increase ? backup2.currentFlicker + 0.25f : backup2.currentFlicker - 0.2f, -0.5f, 1f);
+                            if (backup2.currentFlicker >= 1f || !lizard.Consious || self.communicating <= 0)
                             {
-                                backupp.increase = false;
+                                backup2.increase = false;
                                 return;
                             }
-                            if (self.communicating > 0 && backupp.currentFlicker <= -0.5f)
+                            if (self.communicating > 0 && backup2.currentFlicker <= -0.5f)
                             {
                                 var pack = self.pack;
                                 if (pack != null && pack.members.Count > 1)
                                 {
-                                    backupp.increase = true;
+                                    backup2.increase = true;
                                 }
                             }
                         }
