@@ -440,38 +440,31 @@ namespace fanged
                 if (self.lizard.Template.type == CreatureTemplateType.Greatfanged)
                 {
                     // Mimicking the head depth rotation for non-salamanders. Picks the head sprites relative to the head rotation.
-                    float headisnotstraight = Mathf.Lerp(self.lastHeadDepthRotation, self.headDepthRotation, timeStacker);
+                    float headRotation = Mathf.Lerp(self.lastHeadDepthRotation, self.headDepthRotation, timeStacker);
                     // Maps head depth rotation to a sprite index from 0 to 3. Rotation 0 gives 3,
                     // 0.5 gives 3 - (int)1.95 = 2, and 1 gives 3 - (int)3.9 = 0. The atlas needs
                     // elements ".0" to ".3" for each part.
-                    int spritenumbergross = 3 - (int)(Mathf.Abs(headisnotstraight) * 3.9f);
+                    int headSprite = 3 - (int)(Mathf.Abs(headRotation) * 3.9f);
 
-                    // The perpendicular vector is computed and discarded. Nothing in this hook
-                    // reads it.
-                    RWCustom.Custom.PerpendicularVector(Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker) - Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker));
-
-                    (sLeaser.sprites[self.SpriteHeadStart + 0] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("GreatFangedJaw" + 0.ToString() + "." + spritenumbergross.ToString());
-                    (sLeaser.sprites[self.SpriteHeadStart + 1] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("GreatFangedLowerTeeth" + 0.ToString() + "." + spritenumbergross.ToString());
-                    (sLeaser.sprites[self.SpriteHeadStart + 2] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("GreatFangedUpperTeeth" + 0.ToString() + "." + spritenumbergross.ToString());
-                    (sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("GreatFangedHead" + 0.ToString() + "." + spritenumbergross.ToString());
-                    (sLeaser.sprites[self.SpriteHeadStart + 4] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("GreatFangedEyes" + 0.ToString() + "." + spritenumbergross.ToString());
+                    sLeaser.sprites[self.SpriteHeadStart + 0].element = Futile.atlasManager.GetElementWithName("GreatFangedJaw0." + headSprite);
+                    sLeaser.sprites[self.SpriteHeadStart + 1].element = Futile.atlasManager.GetElementWithName("GreatFangedLowerTeeth0." + headSprite);
+                    sLeaser.sprites[self.SpriteHeadStart + 2].element = Futile.atlasManager.GetElementWithName("GreatFangedUpperTeeth0." + headSprite);
+                    sLeaser.sprites[self.SpriteHeadStart + 3].element = Futile.atlasManager.GetElementWithName("GreatFangedHead0." + headSprite);
+                    sLeaser.sprites[self.SpriteHeadStart + 4].element = Futile.atlasManager.GetElementWithName("GreatFangedEyes0." + headSprite);
                 }
                 if (self.lizard.Template.type == CreatureTemplateType.Fanged)
                 {
                     // Mimicking the head depth rotation for non-salamanders. Picks the head sprites relative to the head rotation.
-                    float headisnotstraight = Mathf.Lerp(self.lastHeadDepthRotation, self.headDepthRotation, timeStacker);
+                    float headRotation = Mathf.Lerp(self.lastHeadDepthRotation, self.headDepthRotation, timeStacker);
                     // Same mapping as for the Greatfanged: |rotation| 0 → 3, 0.5 → 2, 1 → 0. The
                     // "Fanged*" atlas must hold all four indices.
-                    int spritenumbergross = 3 - (int)(Mathf.Abs(headisnotstraight) * 3.9f);
+                    int headSprite = 3 - (int)(Mathf.Abs(headRotation) * 3.9f);
 
-
-                    RWCustom.Custom.PerpendicularVector(Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker) - Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker));
-
-                    (sLeaser.sprites[self.SpriteHeadStart + 0] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("FangedJaw" + 0.ToString() + "." + spritenumbergross.ToString());
-                    (sLeaser.sprites[self.SpriteHeadStart + 1] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("FangedLowerTeeth" + 0.ToString() + "." + spritenumbergross.ToString());
-                    (sLeaser.sprites[self.SpriteHeadStart + 2] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("FangedUpperTeeth" + 0.ToString() + "." + spritenumbergross.ToString());
-                    (sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("FangedHead" + 0.ToString() + "." + spritenumbergross.ToString());
-                    (sLeaser.sprites[self.SpriteHeadStart + 4] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("FangedEyes" + 0.ToString() + "." + spritenumbergross.ToString());
+                    sLeaser.sprites[self.SpriteHeadStart + 0].element = Futile.atlasManager.GetElementWithName("FangedJaw0." + headSprite);
+                    sLeaser.sprites[self.SpriteHeadStart + 1].element = Futile.atlasManager.GetElementWithName("FangedLowerTeeth0." + headSprite);
+                    sLeaser.sprites[self.SpriteHeadStart + 2].element = Futile.atlasManager.GetElementWithName("FangedUpperTeeth0." + headSprite);
+                    sLeaser.sprites[self.SpriteHeadStart + 3].element = Futile.atlasManager.GetElementWithName("FangedHead0." + headSprite);
+                    sLeaser.sprites[self.SpriteHeadStart + 4].element = Futile.atlasManager.GetElementWithName("FangedEyes0." + headSprite);
                 }
             };
 

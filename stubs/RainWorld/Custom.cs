@@ -8,12 +8,6 @@ namespace RWCustom
     {
         public static RainWorld rainWorld;
 
-        public static Vector2 PerpendicularVector(Vector2 v)
-        {
-            v = v.normalized;
-            return new Vector2(-v.y, v.x);
-        }
-
         /// <summary>A random unit vector.</summary>
         public static Vector2 RNV()
         {

@@ -21,13 +21,9 @@ public class FAtlasElement
     }
 }
 
-public class FFacetElementNode
+public class FSprite
 {
     public FAtlasElement element;
-}
-
-public class FSprite : FFacetElementNode
-{
     public Color color = Color.white;
 
     public FSprite(string elementName)
